@@ -30,7 +30,7 @@ namespace Temperature.Application.Free2051
         #endregion
         #region fields
         private System.ComponentModel.IContainer components = null;
-        private System.IO.Ports.SerialPort serialPort1;
+        private PolledSerialPort serialPort1;
         private System.Windows.Forms.Panel panel1;
         private System.Windows.Forms.Button StartBtn;
         private System.Windows.Forms.StatusStrip statusStrip1;
@@ -105,7 +105,7 @@ namespace Temperature.Application.Free2051
         {
             this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(MainFrm));
-            this.serialPort1 = new System.IO.Ports.SerialPort(this.components);
+            this.serialPort1 = new PolledSerialPort(this.components);
             this.panel1 = new System.Windows.Forms.Panel();
             this.InvalidCertCB = new System.Windows.Forms.CheckBox();
             this.ConnectBtn = new System.Windows.Forms.Button();
@@ -1000,8 +1000,8 @@ namespace Temperature.Application.Free2051
                 #endregion
                 TabPage tabPage = new TabPage(ChatAndNickStr);
                 ChatControl chatControl1 = new ChatControl(
-                        _jid: chat,
-                        _nick: nick)
+                        chat: chat,
+                        nick: nick)
                 {
                     Dock = DockStyle.Fill,
                 };
@@ -1499,7 +1499,7 @@ namespace Temperature.Application.Free2051
             Free2051.Properties.Settings.Default.MyLocationLon = mcLocation.Longitude;
             int j = 0;
             for (int i = 1; i < MapControl.DiscreteScales.Length; i++)
-                if (Math.Abs(MapControl.DiscreteScales[i] - MapControl.DiscreteScales[j]) < Math.Abs(MapControl.DiscreteScales[i] - scale))
+                if (Math.Abs(MapControl.DiscreteScales[i] - scale) < Math.Abs(MapControl.DiscreteScales[j] - scale))
                     j = i;
             Free2051.Properties.Settings.Default.MyLocationScaleI = j;
             Free2051.Properties.Settings.Default.Save();
@@ -1525,7 +1525,7 @@ namespace Temperature.Application.Free2051
             Free2051.Properties.Settings.Default.LocationsLon = mcLocations.Longitude;
             int j = 0;
             for (int i = 1; i < MapControl.DiscreteScales.Length; i++)
-                if (Math.Abs(MapControl.DiscreteScales[i] - MapControl.DiscreteScales[j]) < Math.Abs(MapControl.DiscreteScales[i] - scale))
+                if (Math.Abs(MapControl.DiscreteScales[i] - scale) < Math.Abs(MapControl.DiscreteScales[j] - scale))
                     j = i;
             Free2051.Properties.Settings.Default.LocationsScaleI = j;
             Free2051.Properties.Settings.Default.Save();

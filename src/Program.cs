@@ -1,0 +1,14 @@
+namespace Temperature.Application.Free2051
+{
+	using System;
+	using System.Windows.Forms;
+
+	static class Program
+	{
+		[STAThread]
+		static void Main()
+		{
+			Application.Run(new MainFrm());
+		}
+	}
+}
