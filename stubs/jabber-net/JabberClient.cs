@@ -260,8 +260,20 @@ namespace jabber.client
 				handler(this, iq);
 		}
 
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing && conn != null)
+			{
+				closing = true;
+				conn.Close();
+			}
+			base.Dispose(disposing);
+		}
+
 		void Post(Action action)
 		{
+			if (closing)
+				return;
 			if (InvokeControl != null && InvokeControl.InvokeRequired)
 				InvokeControl.BeginInvoke(action, null);
 			else

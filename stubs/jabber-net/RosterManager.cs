@@ -1,4 +1,5 @@
-// Stand-in for jabber-net: the roster manager; it answers subscription requests.
+// Stand-in for jabber-net: the roster manager; it asks for the roster after login, which makes
+// the server hand on subscription requests, and answers them.
 namespace jabber.client
 {
 	using System.ComponentModel;
@@ -15,6 +16,12 @@ namespace jabber.client
 
 		protected override void Attach(JabberClient client)
 		{
+			client.OnAuthenticate += delegate
+			{
+				IQ get = new IQ(client.Document) { Type = IQType.get };
+				get.AppendChild(client.Document.CreateElement("query", "jabber:iq:roster"));
+				client.Track(get, delegate { });
+			};
 			client.OnPresence += delegate(object sender, Presence pres)
 			{
 				if (AutoAllow != AutoSubscriptionHanding.AllowAll || pres.GetAttribute("type") != "subscribe")

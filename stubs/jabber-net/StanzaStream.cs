@@ -66,7 +66,7 @@ namespace jabber.connection
 						bool empty = reader.IsEmptyElement;
 						while (reader.MoveToNextAttribute())
 							if (reader.Prefix != "xmlns" && reader.Name != "xmlns")
-								e.SetAttribute(reader.LocalName, reader.NamespaceURI, reader.Value);
+								e.SetAttributeNode(doc.CreateAttribute(reader.Prefix, reader.LocalName, reader.NamespaceURI)).Value = reader.Value;
 						if (current == null)
 							root = e;
 						else

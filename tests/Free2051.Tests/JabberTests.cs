@@ -1,0 +1,249 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using jabber.client;
+using muzzle;
+using Temperature.Application.Free2051;
+using Xunit;
+
+namespace Free2051.Tests
+{
+	public class JabberTests
+	{
+		const string Me = "free2051@localhost/home";
+		const string Room = "lounge@conference.localhost";
+
+		static string Panel(Form form, int i)
+		{
+			return Ui.Find<StatusBar>(form, "sb").Panels[i].Text;
+		}
+
+		static JabberClient Client(MainFrm form)
+		{
+			return Ui.Get<JabberClient>(form, "jabberClient1");
+		}
+
+		static ListViewItem Row(MainFrm form, string place)
+		{
+			return Ui.Find<ListView>(form, "lvMeasurements").Items.Cast<ListViewItem>().First(i => (string)Ui.Prop(i, "Place") == place);
+		}
+
+		[Fact]
+		public void ConnectShowsTheStatusAndPressingAgainDisconnects()
+		{
+			using (var form = Peer.Connected())
+			{
+				Assert.Equal("Connected", Panel(form, 0));
+				Assert.Equal("SSL", Panel(form, 1));
+				Assert.Contains("CN=localhost", Ui.Find<StatusBar>(form, "sb").Panels[1].ToolTipText);
+				Assert.Equal("Available", Panel(form, 2));
+				Assert.Contains("RECV: <success", Ui.Find<Control>(form, "xmppDebugger1").Text);
+				Assert.Contains("SEND: <presence", Ui.Find<Control>(form, "xmppDebugger1").Text);
+				Ui.Click(form, "ConnectBtn");
+				Assert.Equal("Disconnected", Panel(form, 0));
+				Assert.Equal("Offline", Panel(form, 2));
+			}
+		}
+
+		[Fact]
+		public void ASecondLoginOnTheSameResourceShowsTheStreamError()
+		{
+			using (var form = Peer.Connected())
+			using (new Peer("free2051", "home"))
+			{
+				Ui.WaitFor(() => Panel(form, 0).StartsWith("Stream error"));
+				Assert.Equal("Offline", Panel(form, 2));
+			}
+		}
+
+		[Fact]
+		public void TheSelfSignedCertificateIsAcceptedOnlyWithTheBoxChecked()
+		{
+			Ui.Settings["AcceptInvalidServerCertificate"] = false;
+			Ui.Settings.Save();
+			using (var form = Ui.Open())
+			{
+				Peer.Login(form);
+				Ui.WaitFor(() => Panel(form, 0).StartsWith("Error: "));
+				Assert.False(Client(form).IsAuthenticated);
+				Ui.Find<CheckBox>(form, "InvalidCertCB").Checked = true;
+			}
+			Assert.True((bool)Ui.Settings["AcceptInvalidServerCertificate"]);
+			using (var form = Ui.Open())
+			{
+				Peer.Login(form);
+				Ui.WaitFor(() => Client(form).IsAuthenticated);
+			}
+		}
+
+		[Fact]
+		public void AFailedLoginOffersRegistration()
+		{
+			string user = "u" + DateTime.Now.Ticks;
+			using (var form = Peer.Connected())
+			{
+				Ui.Click(form, "ConnectBtn");
+				// Cancel closes the connection.
+				var asked = Ui.MessageBox(DialogResult.Cancel);
+				Peer.Login(form, user);
+				Ui.WaitFor(() => asked.Count == 1 && Panel(form, 0) == "Disconnected");
+				Assert.Contains("Create new account?", asked[0]);
+				// OK registers through the server's form, then logs in.
+				Ui.MessageBox(DialogResult.OK);
+				Ui.Ok<XDataForm>(f => { Ui.Find<TextBox>(f, "username").Text = user; Ui.Find<TextBox>(f, "password").Text = "pw"; });
+				Peer.Login(form, user, "pw");
+				Ui.WaitFor(() => Client(form).IsAuthenticated);
+				Assert.Equal(user + "@localhost", Client(form).JID.Bare);
+				// A name that is taken fails.
+				Ui.Click(form, "ConnectBtn");
+				Ui.MessageBox(DialogResult.OK);
+				Ui.Ok<XDataForm>(f => { Ui.Find<TextBox>(f, "username").Text = "other"; Ui.Find<TextBox>(f, "password").Text = "pw"; });
+				Peer.Login(form, "other", "wrong");
+				Ui.WaitFor(() => Panel(form, 0) == "Registration error");
+			}
+		}
+
+		[Fact]
+		public void ReadingsArePublishedWhenNewOrMovedFromTheApprovedValue()
+		{
+			using (var form = Peer.Connected())
+			using (var peer = new Peer("free2051", "peer"))
+			{
+				Ui.Call(form, "DodajPozycje", "28537F5A000000A8", 25.0625, (double?)52.5, (double?)18.25);
+				var pres = peer.WaitFor("Dwór ; 25.1 ; 52.5 ; 18.25");
+				Assert.Contains("<show>dnd</show>", pres.OuterXml);
+				Assert.Contains("<priority>1</priority>", pres.OuterXml);
+				// Own presence from this resource adds no graph point.
+				Ui.WaitFor(() => (double?)Ui.Prop(Row(form, "Dwór"), "JabberApprovedMeasurement") == 25.1);
+				Assert.Single(Ui.Points(Row(form, "Dwór")));
+				Ui.Call(form, "DodajPozycje", "28537F5A000000A8", 25.5, (double?)52.5, (double?)18.25);
+				Ui.Call(form, "DodajPozycje", "28537F5A000000A8", 27.0, (double?)52.5, (double?)18.25);
+				peer.WaitFor("Dwór ; 27.0");
+				Assert.DoesNotContain(peer.Received, e => e.OuterXml.Contains("Dwór ; 25.5"));
+			}
+		}
+
+		[Fact]
+		public void ADoubleClickedRowSendsTheApprovedTemperature()
+		{
+			using (var form = Peer.Connected())
+			using (var peer = new Peer("free2051", "peer"))
+			{
+				Ui.Call(form, "DodajPozycje", "28537F5A000000A8", 25.0625, (double?)52.5, (double?)18.25);
+				var lv = Ui.Find<ListView>(form, "lvMeasurements");
+				Ui.Call(form, "lvMeasurements_ItemMouseHover", lv, new ListViewItemMouseHoverEventArgs(lv.Items[0]));
+				decimal shown = 0;
+				Ui.Ok<FrmMeasurement>(f => { shown = f.nudTemperature.Value; f.nudTemperature.Value = 24.5m; });
+				Ui.Call(form, "lvMeasurements_DoubleClick", lv, EventArgs.Empty);
+				Assert.Equal(25.0625m, shown);
+				peer.WaitFor("Dwór ; 24.5 ; 52.5 ; 18.25");
+			}
+		}
+
+		[Fact]
+		public void OwnPresenceFromAnotherResourceApprovesAndMapsThePlace()
+		{
+			using (var form = Peer.Connected())
+			using (var peer = new Peer("free2051", "peer"))
+			{
+				var map = Ui.Find<csmapcontrol.MapControl>(form, "mcLocations");
+				peer.Send("<presence xmlns='jabber:client'><status>Góra ; 20.5 ; 52.1 ; 18.1</status></presence>");
+				Ui.WaitFor(() => map.Markers.Count == 1);
+				var row = Row(form, "Góra");
+				Assert.Null(Ui.Prop(row, "Serial"));
+				Assert.Equal(20.5, Ui.Prop(row, "JabberApprovedMeasurement"));
+				Assert.Equal(52.1, map.Markers[0].lat);
+				Assert.Single(Ui.Points(row));
+				peer.Send("<presence xmlns='jabber:client'><status>Góra ; 21 ; 52.2 ; 18.3</status></presence>");
+				Ui.WaitFor(() => map.Markers[0].lat == 52.2);
+				Assert.Equal(18.3, map.Markers[0].lon);
+				Assert.Single(map.Markers);
+				Assert.Equal(2, Ui.Points(row).Count);
+			}
+		}
+
+		[Fact]
+		public void TheNameBoxSetsTheResource()
+		{
+			using (var form = Peer.Connected())
+			{
+				Ui.Click(form, "ConnectBtn");
+				Ui.Find<TextBox>(form, "tbName").Text = "cellar";
+				Assert.Equal("cellar", Ui.Settings["JabberResource"]);
+				Peer.Login(form);
+				Ui.WaitFor(() => Client(form).IsAuthenticated);
+				Assert.Equal("cellar", Client(form).JID.Resource);
+			}
+		}
+
+		[Fact]
+		public void TheBotJoinsTheTabsRoomsAfterLoginAndAnswersThere()
+		{
+			using (var peer = new Peer("other", "x"))
+			{
+				peer.Join(Room, "alice");
+				using (var form = Peer.Connected("home", Room + "\\bot"))
+				{
+					peer.WaitFor("No temperature measurements at location lat=");
+					Ui.Call(form, "DodajPozycje", "28537F5A000000A8", 25.0625, (double?)52.5, (double?)18.25);
+					peer.Send("<message xmlns='jabber:client' type='groupchat' to='" + Room + "'><body>bot: ?</body></message>");
+					Assert.Contains("( http://mapa.ump.waw.pl/ump-www/?zoom=13&amp;", peer.WaitFor("\n25.0625 - Dwór - ").OuterXml);
+					peer.Send("<message xmlns='jabber:client' type='groupchat' to='" + Room + "'><body>bot: ??</body></message>");
+					peer.WaitFor("\n28537F5A000000A8 - 25.0625 - Dwór - ");
+					peer.Send("<message xmlns='jabber:client' type='groupchat' to='" + Room + "'><body>bot: hello</body></message>");
+					peer.WaitFor("Jestem botem temperaturowym");
+					peer.Send("<message xmlns='jabber:client' type='chat' to='" + Room + "/bot'><body>?</body></message>");
+					peer.WaitFor(e => e.OuterXml.Contains("Temperature at location") && e.GetAttribute("type") != "groupchat");
+				}
+			}
+		}
+
+		[Fact]
+		public void MessagesShowInTheirTabAndFormsAreAnswered()
+		{
+			using (var form = Peer.Connected())
+			using (var peer = new Peer("other", "x"))
+			{
+				Ui.Ok<ChatJoiningForm>(f => { f.ChatTB.Text = "other@localhost/x"; f.NickTB.Text = "me"; });
+				Ui.Click(form, "ChatAddBtn");
+				peer.Send("<message xmlns='jabber:client' to='" + Me + "'><body>hello</body></message>");
+				var tab = (ChatControl)Ui.Find<TabControl>(form, "ChatTC").TabPages[0].Controls[0];
+				Ui.WaitFor(() => tab.textBox1.Text.Contains("BODY: hello"));
+				Ui.Ok<XDataForm>(f => Ui.Find<TextBox>(f, "answer").Text = "42");
+				peer.Send("<message xmlns='jabber:client' to='" + Me + "'><x xmlns='jabber:x:data' type='form'><field var='answer' type='text-single'/></x></message>");
+				Assert.Contains("<value>42</value>", peer.WaitFor("type=\"submit\"").OuterXml);
+			}
+		}
+
+		[Fact]
+		public void QueriesAreAnswered()
+		{
+			using (var form = Peer.Connected())
+			using (var peer = new Peer("other", "x"))
+			{
+				peer.Send("<iq xmlns='jabber:client' type='get' id='v' to='" + Me + "'><query xmlns='jabber:iq:version'/></iq>");
+				var version = peer.WaitFor("id=\"v\"").OuterXml;
+				Assert.Contains("<name>thermometer.example</name>", version);
+				Assert.Contains("<version>test</version>", version);
+				Assert.Contains("<os>" + Environment.OSVersion, version);
+				peer.Send("<iq xmlns='jabber:client' type='get' id='t' to='" + Me + "'><query xmlns='jabber:iq:time'/></iq>");
+				Assert.Contains("<display>", peer.WaitFor("id=\"t\"").OuterXml);
+				peer.Send("<iq xmlns='jabber:client' type='get' id='l' to='" + Me + "'><query xmlns='jabber:iq:last'/></iq>");
+				Assert.Contains("type=\"result\"", peer.WaitFor("id=\"l\"").OuterXml);
+			}
+		}
+
+		[Fact]
+		public void SubscriptionRequestsAreAllowed()
+		{
+			using (var form = Peer.Connected())
+			using (var peer = new Peer("other", "x"))
+			{
+				peer.Send("<iq xmlns='jabber:client' type='set' id='r'><query xmlns='jabber:iq:roster'><item jid='free2051@localhost' subscription='remove'/></query></iq>");
+				peer.WaitFor("id=\"r\"");
+				peer.Send("<presence xmlns='jabber:client' type='subscribe' to='free2051@localhost'/>");
+				peer.WaitFor("type=\"subscribed\"");
+			}
+		}
+	}
+}

@@ -1,0 +1,44 @@
+using System.Linq;
+using System.Collections.Specialized;
+using System.Windows.Forms;
+using csmapcontrol;
+using Xunit;
+
+namespace Free2051.Tests
+{
+	public class StartTests
+	{
+		[Fact]
+		public void LoadRestoresSettingsAndImportsTheOldChatOnce()
+		{
+			var s = Ui.Settings;
+			s["Port"] = "/dev/ttyS7";
+			s["JabberResource"] = "kitchen";
+			s["AcceptInvalidServerCertificate"] = true;
+			s["MyLocationLat"] = 51.5;
+			s["MyLocationScaleI"] = 9;
+			s["LocationsScaleI"] = 3;
+			s["ChatJID"] = "room@conference.localhost";
+			s["ChatJIDs"] = new StringCollection { "other@conference.localhost\\bob" };
+			s["ChatJIDImported"] = false;
+			s.Save();
+			for (int run = 0; run < 2; run++)
+				using (var form = Ui.Open())
+				{
+					Assert.Equal("/dev/ttyS7", Ui.Find<ComboBox>(form, "comPortCB").Text);
+					Assert.Equal("kitchen", Ui.Find<TextBox>(form, "tbName").Text);
+					Assert.True(Ui.Find<CheckBox>(form, "InvalidCertCB").Checked);
+					var map = Ui.Find<MapControl>(form, "mcLocation");
+					Assert.Equal(51.5, map.Latitude);
+					Assert.Equal(MapControl.DiscreteScales[9], map.LonScale);
+					Assert.Equal(9, Ui.Find<TrackBar>(form, "tbLocationScale").Value);
+					Assert.Equal(3, Ui.Find<TrackBar>(form, "tbLocationsScale").Value);
+					Assert.Equal(new[] { "other@conference.localhost\\bob", "room@conference.localhost" }, ((StringCollection)s["ChatJIDs"]).Cast<string>());
+					var tabs = Ui.Find<TabControl>(form, "ChatTC").TabPages;
+					Assert.Equal(2, tabs.Count);
+					Assert.Equal("room@conference.localhost\\", tabs[1].Text);
+					Assert.Equal(7, Ui.Find<TabControl>(form, "tcMeasurementsGraph").TabPages.Count);
+				}
+		}
+	}
+}
