@@ -19,6 +19,10 @@ namespace Temperature.Application.Free2051
 		public PolledSerialPort(IContainer container)
 			: base(container)
 		{
+			// Mono's SerialPort(IContainer) leaves itself out of the container, so the form would not
+			// close it.
+			if (Container == null)
+				container.Add(this);
 			timer.Tick += delegate
 			{
 				if (IsOpen && BytesToRead > 0)
