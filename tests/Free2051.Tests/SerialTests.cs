@@ -118,7 +118,8 @@ namespace Free2051.Tests
 				var logged = Log(form);
 				Send(Packet(new byte[9]));
 				Send(Reading("28537F5A000000A8", 0x91, 0x01));
-				Ui.WaitFor(() => List(form).Items.Count == 2);
+				// The unknown family made a row of its own; this reading makes the third.
+				Ui.WaitFor(() => List(form).Items.Count == 3);
 				Assert.Equal(logged, Log(form));
 			}
 		}
