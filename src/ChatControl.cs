@@ -24,8 +24,8 @@ namespace Temperature.Application.Free2051
 			JID = chat;
 			Nick = nick;
 			// No handler can be attached yet, so the setters above raise nothing, and the starting
-			// key is set here.
-			lastJid = chat;
+			// key is set here, as the settings hold it: "chat\nick", or "chat" alone without a nick.
+			lastJid = string.IsNullOrEmpty(nick) ? chat : chat + "\\" + nick;
 		}
 		#endregion Constructors
 

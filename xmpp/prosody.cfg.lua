@@ -1,6 +1,5 @@
 -- The local XMPP server for runs and tests; xmpp/start puts its folder in place of @DATA@.
 run_as_root = true
-pidfile = "@DATA@/prosody.pid"
 data_path = "@DATA@"
 log = { info = "@DATA@/prosody.log" }
 interfaces = { "127.0.0.1" }

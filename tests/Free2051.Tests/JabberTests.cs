@@ -199,6 +199,29 @@ namespace Free2051.Tests
 		}
 
 		[Fact]
+		public void ChatTabsAreAddedRenamedJoinedAndDeleted()
+		{
+			const string garden = "garden@conference.localhost";
+			using (var peer = new Peer("other", "x"))
+			using (var form = Peer.Connected())
+			{
+				peer.Join(garden, "alice");
+				Ui.Ok<ChatJoiningForm>(f => { f.ChatTB.Text = garden; f.NickTB.Text = "bot"; });
+				Ui.Click(form, "ChatAddBtn");
+				var chats = (System.Collections.Specialized.StringCollection)Ui.Settings["ChatJIDs"];
+				Assert.Equal(new[] { garden + "\\bot" }, chats.Cast<string>());
+				var tab = Ui.Find<TabControl>(form, "ChatTC").TabPages[0];
+				Ui.Find<TextBox>(tab, "NickTB").Text = "thermo";
+				Assert.Equal(new[] { garden + "\\thermo" }, chats.Cast<string>());
+				Ui.Click(tab, "btnChatConnect");
+				peer.WaitFor("from=\"" + garden + "/thermo\"");
+				Ui.Click(form, "ChatDelBtn");
+				Assert.Empty(chats);
+				Assert.Equal(0, Ui.Find<TabControl>(form, "ChatTC").TabPages.Count);
+			}
+		}
+
+		[Fact]
 		public void MessagesShowInTheirTabAndFormsAreAnswered()
 		{
 			using (var form = Peer.Connected())

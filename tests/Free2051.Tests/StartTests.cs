@@ -1,5 +1,9 @@
 using System.Linq;
+using System;
 using System.Collections.Specialized;
+using System.Net.Sockets;
+using System.Threading;
+using Temperature.Library;
 using System.Windows.Forms;
 using csmapcontrol;
 using Xunit;
@@ -8,6 +12,31 @@ namespace Free2051.Tests
 {
 	public class StartTests
 	{
+		[Fact]
+		public void TheListenerRaisesOnReceiveForADatagram()
+		{
+			using (var form = Ui.Open())
+			{
+				int received = 0;
+				Ui.Get<P2PComponent>(form, "p2PComponent1").OnReceive += () => Interlocked.Increment(ref received);
+				using (var udp = new UdpClient())
+					udp.Send(new byte[] { 1 }, 1, "127.0.0.1", 777);
+				Ui.WaitFor(() => received == 1);
+			}
+		}
+
+		[Fact]
+		public void TheDataFolderButtonReportsAFolderItCannotOpen()
+		{
+			// Under Mono the handler gets the code's backslash path, which names no folder here.
+			using (var form = Ui.Open())
+			{
+				var shown = Ui.MessageBox(DialogResult.OK);
+				Ui.Click(form, "DirectoryBtn");
+				Assert.StartsWith("Error: ", Assert.Single(shown));
+			}
+		}
+
 		[Fact]
 		public void LoadRestoresSettingsAndImportsTheOldChatOnce()
 		{
