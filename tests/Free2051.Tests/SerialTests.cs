@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -76,7 +77,7 @@ namespace Free2051.Tests
 				Assert.Equal(25.0625, Ui.Prop(row, "Measurement"));
 				Assert.Contains(row.SubItems.Cast<ListViewItem.ListViewSubItem>(), s => s.Text == "25.1");
 				Assert.Equal(0.5, Ui.Prop(row, "Precision"));
-				Assert.Equal(((System.Drawing.Color)Ui.Prop(row, "Color")).ToArgb().ToString(), row.SubItems[11].Text);
+				Assert.Equal(((Color)Ui.Prop(row, "Color")).ToArgb().ToString(), row.SubItems[11].Text);
 				Assert.Single(Ui.Points(row));
 				var record = File.ReadAllBytes(Ui.Get<string>(form, "filePath"));
 				Assert.Equal(packet, record.Skip(record.Length - 19));
@@ -87,6 +88,16 @@ namespace Free2051.Tests
 				Assert.Equal(1, List(form).Items.Count);
 				Assert.Equal(2, Ui.Points(row).Count);
 				Assert.Equal("", Log(form));
+				// The graph draws the row's line in its colour.
+				var graph = Ui.Find<PictureBox>(form, "pbGraph");
+				using (var bitmap = new Bitmap(graph.Right + 1, graph.Bottom + 1))
+				{
+					using (var g = Graphics.FromImage(bitmap))
+						Ui.Call(form, "pbGraph_Paint", graph, new PaintEventArgs(g, graph.ClientRectangle));
+					var color = ((Color)Ui.Prop(row, "Color")).ToArgb();
+					// The first, lowest point is at the bottom left.
+					Assert.Equal(color, bitmap.GetPixel(graph.Left + graph.Margin.Left + 1, graph.Bottom - graph.Margin.Bottom - 1).ToArgb());
+				}
 
 				Ui.Click(form, "StartBtn");
 				Assert.Equal("Start", Ui.Find<Button>(form, "StartBtn").Text);
