@@ -50,11 +50,15 @@ namespace Free2051.Tests
 			s["ChatJID"] = "room@conference.localhost";
 			s["ChatJIDs"] = new StringCollection { "other@conference.localhost\\bob" };
 			s["ChatJIDImported"] = false;
+			s["UpdateRequired"] = true;
 			s.Save();
 			for (int run = 0; run < 2; run++)
 				using (var form = Ui.Open())
 				{
-					Assert.Equal("/dev/ttyS7", Ui.Find<ComboBox>(form, "comPortCB").Text);
+					Assert.False((bool)s["UpdateRequired"]);
+					var ports = Ui.Find<ComboBox>(form, "comPortCB");
+					Assert.Equal(System.IO.Ports.SerialPort.GetPortNames(), ports.Items.Cast<string>());
+					Assert.Equal("/dev/ttyS7", ports.Text);
 					Assert.Equal("kitchen", Ui.Find<TextBox>(form, "tbName").Text);
 					Assert.True(Ui.Find<CheckBox>(form, "InvalidCertCB").Checked);
 					var map = Ui.Find<MapControl>(form, "mcLocation");
