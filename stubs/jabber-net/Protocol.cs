@@ -40,7 +40,6 @@ namespace jabber.protocol
 		public JID From
 		{
 			get { return HasAttribute("from") ? GetAttribute("from") : null; }
-			set { SetAttribute("from", value); }
 		}
 
 		internal string Id
