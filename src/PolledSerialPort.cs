@@ -1,6 +1,5 @@
 namespace Temperature.Application.Free2051
 {
-	using System;
 	using System.ComponentModel;
 	using System.IO.Ports;
 	using System.Reflection;
