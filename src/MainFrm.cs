@@ -260,6 +260,7 @@ namespace Temperature.Application.Free2051
             // lvMeasurements
             // 
             resources.ApplyResources(this.lvMeasurements, "lvMeasurements");
+            this.lvMeasurements.FullRowSelect = true;
             this.lvMeasurements.Name = "lvMeasurements";
             this.lvMeasurements.UseCompatibleStateImageBehavior = false;
             this.lvMeasurements.View = System.Windows.Forms.View.Details;
@@ -687,8 +688,8 @@ namespace Temperature.Application.Free2051
             }
             int i = 0;
             while (i < lvMeasurements.Items.Count
-                && (string.Compare(((ListViewItemWithGraph)lvMeasurements.Items[i]).Serial, serial) != 0 ||
-                     ((ListViewItemWithGraph)lvMeasurements.Items[i]).Serial == null && ((ListViewItemWithGraph)lvMeasurements.Items[i]).Place == place)
+                && (string.Compare(((ListViewItemWithGraph)lvMeasurements.Items[i]).Serial, serial) != 0 && !(
+                     ((ListViewItemWithGraph)lvMeasurements.Items[i]).Serial == null && ((ListViewItemWithGraph)lvMeasurements.Items[i]).Place == place))
                 )
                 i++;
             DateTime time = DateTime.Now;
@@ -719,6 +720,11 @@ namespace Temperature.Application.Free2051
                 }
                 if (item.Place == null)
                     item.Place = place;
+                if (item.Serial == null)
+                {
+                    item.Serial = serial;
+                    item.Precision = precision;
+                }
             }
             else
             {
@@ -1038,6 +1044,8 @@ namespace Temperature.Application.Free2051
             tbName.Text = Free2051.Properties.Settings.Default.JabberResource;
             jabberClient1.Resource = tbName.Text;
             InvalidCertCB.Checked = Free2051.Properties.Settings.Default.AcceptInvalidServerCertificate;
+            // Under Mono a collection setting never assigned is saved as its default, whatever it holds.
+            Free2051.Properties.Settings.Default.ChatJIDs = Free2051.Properties.Settings.Default.ChatJIDs;
             if (Free2051.Properties.Settings.Default.AcceptInvalidServerCertificate)
                 jabberClient1.OnInvalidCertificate += jabberClient1_OnInvalidCertificate;
             if (!Free2051.Properties.Settings.Default.ChatJIDImported)
@@ -1155,7 +1163,7 @@ namespace Temperature.Application.Free2051
             }
             else
             {
-                ChatControl chatControl = FindChat(msg.From);
+                ChatControl chatControl = FindChat(msg.From.Bare);
                 if (chatControl != null)
                     chatControl.textBox1.Text += string.Format("\r\nMSG: FROM: {1}: SUB: {2} TO: {3} BODY: {0}", msg.Body, msg.From, msg.Subject, msg.To);
             }
@@ -1418,6 +1426,13 @@ namespace Temperature.Application.Free2051
                 startInfo.FileName = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\Systemy\\Temp2051\\";
                 startInfo.UseShellExecute = true;
                 startInfo.Verb = "open";
+                // Mono 6.6+ opens no folder through the shell, so on Linux the desktop's handler is started itself.
+                if (Environment.OSVersion.Platform == PlatformID.Unix)
+                {
+                    startInfo.Arguments = "\"" + startInfo.FileName.Replace('\\', '/').TrimEnd('/') + "\"";
+                    startInfo.FileName = "xdg-open";
+                    startInfo.UseShellExecute = false;
+                }
                 Process.Start(startInfo);
             }
             catch (Exception ex)

@@ -3,15 +3,43 @@
 namespace csmapcontrol
 {
 	using System;
-	using System.Collections.Generic;
+	using System.Collections.ObjectModel;
 	using System.Drawing;
 	using System.Windows.Forms;
 
+	/// <summary>A place on the map; moving it repaints the map that holds it.</summary>
 	public class Marker
 	{
-		public double lat;
-		public double lon;
+		double latitude, longitude;
+		internal Control Map;
 		public object Tag;
+
+		public double lat { get { return latitude; } set { latitude = value; Repaint(); } }
+		public double lon { get { return longitude; } set { longitude = value; Repaint(); } }
+
+		void Repaint()
+		{
+			if (Map != null)
+				Map.Invalidate();
+		}
+	}
+
+	/// <summary>The map's markers; adding one repaints the map.</summary>
+	public class MarkerList : Collection<Marker>
+	{
+		readonly Control map;
+
+		internal MarkerList(Control map)
+		{
+			this.map = map;
+		}
+
+		protected override void InsertItem(int index, Marker item)
+		{
+			base.InsertItem(index, item);
+			item.Map = map;
+			map.Invalidate();
+		}
 	}
 
 	public class MapControl : Control
@@ -33,6 +61,7 @@ namespace csmapcontrol
 
 		public MapControl()
 		{
+			Markers = new MarkerList(this);
 			DoubleBuffered = true;
 			BackColor = Color.Beige;
 		}
@@ -40,7 +69,7 @@ namespace csmapcontrol
 		public delegate void ViewChangedEventHandler(double lat, double lon, double scale);
 		public event ViewChangedEventHandler ViewChanged;
 
-		public List<Marker> Markers = new List<Marker>();
+		public readonly MarkerList Markers;
 
 		public double Latitude { get { return latitude; } set { latitude = value; Invalidate(); } }
 		public double Longitude { get { return longitude; } set { longitude = value; Invalidate(); } }

@@ -113,10 +113,15 @@ namespace muzzle
 			AddButtons();
 		}
 
-		/// <summary>The submitted form, as a message back to its sender.</summary>
+		/// <summary>The submitted form, or after Cancel an empty cancelled one, as a message back to its sender.</summary>
 		public Message GetResponse()
 		{
 			Message msg = new Message(form.OwnerDocument) { To = sender };
+			if (DialogResult != DialogResult.OK)
+			{
+				((XmlElement)msg.AppendChild(form.OwnerDocument.CreateElement("x", XDATA))).SetAttribute("type", "cancel");
+				return msg;
+			}
 			msg.AppendChild(form.CloneNode(true));
 			FillInResponse((Data)msg["x", XDATA]);
 			return msg;

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using jabber.client;
 using muzzle;
@@ -25,7 +26,17 @@ namespace Free2051.Tests
 
 		static ListViewItem Row(MainFrm form, string place)
 		{
-			return Ui.Find<ListView>(form, "lvMeasurements").Items.Cast<ListViewItem>().First(i => (string)Ui.Prop(i, "Place") == place);
+			return Rows(form, place).First();
+		}
+
+		static ListViewItem[] Rows(MainFrm form, string place)
+		{
+			return Ui.Find<ListView>(form, "lvMeasurements").Items.Cast<ListViewItem>().Where(i => (string)Ui.Prop(i, "Place") == place).ToArray();
+		}
+
+		static ChatControl Tab(MainFrm form, int i)
+		{
+			return (ChatControl)Ui.Find<TabControl>(form, "ChatTC").TabPages[i].Controls[0];
 		}
 
 		[Fact]
@@ -141,6 +152,49 @@ namespace Free2051.Tests
 		}
 
 		[Fact]
+		public void ADoubleClickAnywhereOnARowWithoutSerialSendsIt()
+		{
+			using (var form = Peer.Connected())
+			using (var peer = new Peer("free2051", "peer"))
+			{
+				peer.Send("<presence xmlns='jabber:client'><status>Góra ; 20.5 ; 52.1 ; 18.1</status></presence>");
+				Ui.WaitFor(() => Rows(form, "Góra").Length == 1);
+				var lv = Ui.Find<ListView>(form, "lvMeasurements");
+				var row = Row(form, "Góra");
+				typeof(ListView).GetMethod("OnItemMouseHover", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(lv, new object[] { new ListViewItemMouseHoverEventArgs(row) });
+				decimal shown = 0;
+				Ui.Ok<FrmMeasurement>(f => { shown = f.nudTemperature.Value; f.nudTemperature.Value = 21.5m; });
+				// Two clicks on the place cell, as Mono's list gets them from the mouse.
+				var items = Ui.Get<Control>(lv, "item_control");
+				var cell = row.SubItems[3].Bounds;
+				var at = items.PointToClient(lv.PointToScreen(new System.Drawing.Point(cell.X + cell.Width / 2, cell.Y + cell.Height / 2)));
+				var click = new MouseEventArgs(MouseButtons.Left, 2, at.X, at.Y, 0);
+				typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(items, new object[] { click });
+				typeof(Control).GetMethod("OnMouseUp", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(items, new object[] { click });
+				Assert.Equal(20.5m, shown);
+				peer.WaitFor("Góra ; 21.5 ; 52.1 ; 18.1");
+			}
+		}
+
+		[Fact]
+		public void ASensorReadingUpdatesTheRowAnotherResourceMadeForItsPlace()
+		{
+			using (var form = Peer.Connected())
+			using (var peer = new Peer("free2051", "peer"))
+			{
+				peer.Send("<presence xmlns='jabber:client'><status>Weranda ; 20.0 ; 52.3 ; 18.1</status></presence>");
+				Ui.WaitFor(() => Rows(form, "Weranda").Length == 1);
+				// Within 1.9 x 0.1 of the approved 20.0, then beyond it.
+				Ui.Call(form, "DodajPozycje", "284C845A00000001", 20.1, (double?)52.3, (double?)18.1);
+				Ui.Call(form, "DodajPozycje", "284C845A00000001", 20.15, (double?)52.3, (double?)18.1);
+				Ui.Call(form, "DodajPozycje", "284C845A00000001", 21.0, (double?)52.3, (double?)18.1);
+				peer.WaitFor("Weranda ; 21.0");
+				Assert.Equal("284C845A00000001", Ui.Prop(Assert.Single(Rows(form, "Weranda")), "Serial"));
+				Assert.DoesNotContain(peer.Received, e => e.OuterXml.Contains("Weranda ; 20.1") || e.OuterXml.Contains("Weranda ; 20.2"));
+			}
+		}
+
+		[Fact]
 		public void OwnPresenceFromAnotherResourceApprovesAndMapsThePlace()
 		{
 			using (var form = Peer.Connected())
@@ -187,6 +241,7 @@ namespace Free2051.Tests
 					peer.WaitFor("No temperature measurements at location lat=");
 					Ui.Call(form, "DodajPozycje", "28537F5A000000A8", 25.0625, (double?)52.5, (double?)18.25);
 					peer.Send("<message xmlns='jabber:client' type='groupchat' to='" + Room + "'><body>bot: ?</body></message>");
+					Ui.WaitFor(() => Tab(form, 0).textBox1.Text.Contains("FROM: " + Room + "/alice: SUB:  TO: " + Me + " BODY: bot: ?"));
 					Assert.Contains("( http://mapa.ump.waw.pl/ump-www/?zoom=13&amp;", peer.WaitFor("\n25.0625 - Dwór - ").OuterXml);
 					peer.Send("<message xmlns='jabber:client' type='groupchat' to='" + Room + "'><body>bot: ??</body></message>");
 					peer.WaitFor("\n28537F5A000000A8 - 25.0625 - Dwór - ");
@@ -199,25 +254,31 @@ namespace Free2051.Tests
 		}
 
 		[Fact]
-		public void ChatTabsAreAddedRenamedJoinedAndDeleted()
+		public void ChatTabsAreAddedRenamedJoinedDeletedAndKept()
 		{
 			const string garden = "garden@conference.localhost";
+			Ui.NewUser();
 			using (var peer = new Peer("other", "x"))
-			using (var form = Peer.Connected())
 			{
-				peer.Join(garden, "alice");
-				Ui.Ok<ChatJoiningForm>(f => { f.ChatTB.Text = garden; f.NickTB.Text = "bot"; });
-				Ui.Click(form, "ChatAddBtn");
-				var chats = (System.Collections.Specialized.StringCollection)Ui.Settings["ChatJIDs"];
-				Assert.Equal(new[] { garden + "\\bot" }, chats.Cast<string>());
-				var tab = Ui.Find<TabControl>(form, "ChatTC").TabPages[0];
-				Ui.Find<TextBox>(tab, "NickTB").Text = "thermo";
-				Assert.Equal(new[] { garden + "\\thermo" }, chats.Cast<string>());
-				Ui.Click(tab, "btnChatConnect");
-				peer.WaitFor("from=\"" + garden + "/thermo\"");
-				Ui.Click(form, "ChatDelBtn");
-				Assert.Empty(chats);
-				Assert.Equal(0, Ui.Find<TabControl>(form, "ChatTC").TabPages.Count);
+				using (var form = Peer.Connected("home", null))
+				{
+					peer.Join(garden, "alice");
+					Ui.Ok<ChatJoiningForm>(f => { f.ChatTB.Text = garden; f.NickTB.Text = "bot"; });
+					Ui.Click(form, "ChatAddBtn");
+					var chats = (System.Collections.Specialized.StringCollection)Ui.Settings["ChatJIDs"];
+					Assert.Equal(new[] { "???ChatJID", garden + "\\bot" }, chats.Cast<string>());
+					var tab = Ui.Find<TabControl>(form, "ChatTC").TabPages[1];
+					Ui.Find<TextBox>(tab, "NickTB").Text = "thermo";
+					Assert.Equal(new[] { "???ChatJID", garden + "\\thermo" }, chats.Cast<string>());
+					Ui.Click(tab, "btnChatConnect");
+					peer.WaitFor("from=\"" + garden + "/thermo\"");
+					// The first tab, the default chat without a nick, is the selected one.
+					Ui.Click(form, "ChatDelBtn");
+					Assert.Equal(new[] { garden + "\\thermo" }, chats.Cast<string>());
+				}
+				Ui.Settings.Reload();
+				using (var form = Ui.Open())
+					Assert.Equal(garden + "\\thermo", Assert.Single(Ui.Find<TabControl>(form, "ChatTC").TabPages.Cast<TabPage>()).Text);
 			}
 		}
 
@@ -227,14 +288,18 @@ namespace Free2051.Tests
 			using (var form = Peer.Connected())
 			using (var peer = new Peer("other", "x"))
 			{
-				Ui.Ok<ChatJoiningForm>(f => { f.ChatTB.Text = "other@localhost/x"; f.NickTB.Text = "me"; });
+				Ui.Ok<ChatJoiningForm>(f => { f.ChatTB.Text = "other@localhost"; f.NickTB.Text = "me"; });
 				Ui.Click(form, "ChatAddBtn");
 				peer.Send("<message xmlns='jabber:client' to='" + Me + "'><body>hello</body></message>");
-				var tab = (ChatControl)Ui.Find<TabControl>(form, "ChatTC").TabPages[0].Controls[0];
-				Ui.WaitFor(() => tab.textBox1.Text.Contains("BODY: hello"));
+				Ui.WaitFor(() => Tab(form, 0).textBox1.Text.Contains("FROM: other@localhost/x: SUB:  TO: " + Me + " BODY: hello"));
+				const string Form = "<message xmlns='jabber:client' to='" + Me + "'><x xmlns='jabber:x:data' type='form'><field var='answer' type='text-single'><value>1</value></field></x></message>";
 				Ui.Ok<XDataForm>(f => Ui.Find<TextBox>(f, "answer").Text = "42");
-				peer.Send("<message xmlns='jabber:client' to='" + Me + "'><x xmlns='jabber:x:data' type='form'><field var='answer' type='text-single'/></x></message>");
+				peer.Send(Form);
 				Assert.Contains("<value>42</value>", peer.WaitFor("type=\"submit\"").OuterXml);
+				// Cancel sends the form back empty, as cancelled.
+				Ui.Answer(f => f is XDataForm, f => f.DialogResult = DialogResult.Cancel);
+				peer.Send(Form);
+				Assert.DoesNotContain("<field", peer.WaitFor("type=\"cancel\"").OuterXml);
 			}
 		}
 

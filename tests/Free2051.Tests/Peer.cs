@@ -82,14 +82,17 @@ namespace Free2051.Tests
 			Ui.Click(form, "ConnectBtn");
 		}
 
-		/// <summary>Opens the form with a resource and the certificate box on, and connects it.</summary>
+		/// <summary>Opens the form with a resource, the certificate box on and the chats (null keeps them), and connects it.</summary>
 		public static MainFrm Connected(string resource = "home", params string[] chats)
 		{
 			Ui.Settings["JabberResource"] = resource;
 			Ui.Settings["AcceptInvalidServerCertificate"] = true;
 			Ui.Settings["UpdateRequired"] = false;
-			Ui.Settings["ChatJIDs"] = new System.Collections.Specialized.StringCollection();
-			((System.Collections.Specialized.StringCollection)Ui.Settings["ChatJIDs"]).AddRange(chats);
+			if (chats != null)
+			{
+				Ui.Settings["ChatJIDs"] = new System.Collections.Specialized.StringCollection();
+				((System.Collections.Specialized.StringCollection)Ui.Settings["ChatJIDs"]).AddRange(chats);
+			}
 			Ui.Settings.Save();
 			var form = Ui.Open();
 			Login(form);

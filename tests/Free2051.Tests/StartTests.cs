@@ -1,6 +1,9 @@
 using System.Linq;
 using System;
+using System.Collections.Generic;
 using System.Collections.Specialized;
+using System.Diagnostics;
+using System.IO;
 using System.Net.Sockets;
 using System.Threading;
 using Temperature.Library;
@@ -26,14 +29,35 @@ namespace Free2051.Tests
 		}
 
 		[Fact]
-		public void TheDataFolderButtonReportsAFolderItCannotOpen()
+		public void TheDataFolderButtonOpensTheFolderWithTheDesktopHandler()
 		{
-			// Under Mono the handler gets the code's backslash path, which names no folder here.
-			using (var form = Ui.Open())
+			string bin = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "free2051-bin" + DateTime.Now.Ticks)).FullName;
+			string args = Path.Combine(bin, "args");
+			string path = Environment.GetEnvironmentVariable("PATH");
+			try
 			{
-				var shown = Ui.MessageBox(DialogResult.OK);
-				Ui.Click(form, "DirectoryBtn");
-				Assert.StartsWith("Error: ", Assert.Single(shown));
+				Environment.SetEnvironmentVariable("PATH", bin);
+				using (var form = Ui.Open())
+				{
+					// No handler to start: the error is shown.
+					var shown = Ui.MessageBox(DialogResult.OK);
+					Ui.Click(form, "DirectoryBtn");
+					Assert.StartsWith("Error: ", Assert.Single(shown));
+					// An xdg-open that records its arguments.
+					File.WriteAllText(Path.Combine(bin, "xdg-open"), "#!/bin/sh\nprintf '%s\\n' \"$#\" \"$@\" > " + args + ".new && /bin/mv " + args + ".new " + args + "\n");
+					Process.Start("/bin/chmod", "+x " + Path.Combine(bin, "xdg-open")).WaitForExit();
+					var unexpected = new List<string>();
+					using (Ui.Answer(f => f.GetType().Name.Contains("MessageBox"), f => { unexpected.Add(f.Text); f.DialogResult = DialogResult.OK; }))
+						Ui.Click(form, "DirectoryBtn");
+					Assert.Empty(unexpected);
+					Ui.WaitFor(() => File.Exists(args));
+					string folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Systemy", "Temp2051");
+					Assert.Equal(new[] { "1", folder }, File.ReadAllLines(args));
+				}
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("PATH", path);
 			}
 		}
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Configuration;
+using System.IO;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -17,6 +18,15 @@ namespace Free2051.Tests
 		public static ApplicationSettingsBase Settings
 		{
 			get { return (ApplicationSettingsBase)typeof(MainFrm).Assembly.GetType("Temperature.Application.Free2051.Properties.Settings").GetProperty("Default").GetValue(null); }
+		}
+
+		/// <summary>Settings as a new user has them: the test run's saved file is deleted, so nothing is assigned.</summary>
+		public static void NewUser()
+		{
+			foreach (var file in Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData)).GetFiles("user.config", SearchOption.AllDirectories))
+				if (file.FullName.Contains("Free2051.Tests_"))
+					file.Delete();
+			Settings.Reload();
 		}
 
 		public static MainFrm Open()
@@ -69,8 +79,8 @@ namespace Free2051.Tests
 			return target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, args);
 		}
 
-		/// <summary>Answers the next dialog that match finds among the open forms, from the message loop.</summary>
-		public static void Answer(Func<Form, bool> match, Action<Form> act)
+		/// <summary>Answers the next dialog that match finds among the open forms, from the message loop, until disposed.</summary>
+		public static IDisposable Answer(Func<Form, bool> match, Action<Form> act)
 		{
 			var timer = new System.Windows.Forms.Timer { Interval = 100 };
 			timer.Tick += delegate
@@ -84,6 +94,7 @@ namespace Free2051.Tests
 					}
 			};
 			timer.Start();
+			return timer;
 		}
 
 		static IEnumerable<Form> Cast(this FormCollection forms)
