@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using jabber.client;
 using muzzle;
@@ -161,7 +160,7 @@ namespace Free2051.Tests
 				Ui.WaitFor(() => Rows(form, "Góra").Length == 1);
 				var lv = Ui.Find<ListView>(form, "lvMeasurements");
 				var row = Row(form, "Góra");
-				typeof(ListView).GetMethod("OnItemMouseHover", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(lv, new object[] { new ListViewItemMouseHoverEventArgs(row) });
+				Ui.Call(lv, "OnItemMouseHover", new ListViewItemMouseHoverEventArgs(row));
 				decimal shown = 0;
 				Ui.Ok<FrmMeasurement>(f => { shown = f.nudTemperature.Value; f.nudTemperature.Value = 21.5m; });
 				// Two clicks on the place cell, as Mono's list gets them from the mouse.
@@ -169,8 +168,8 @@ namespace Free2051.Tests
 				var cell = row.SubItems[3].Bounds;
 				var at = items.PointToClient(lv.PointToScreen(new System.Drawing.Point(cell.X + cell.Width / 2, cell.Y + cell.Height / 2)));
 				var click = new MouseEventArgs(MouseButtons.Left, 2, at.X, at.Y, 0);
-				typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(items, new object[] { click });
-				typeof(Control).GetMethod("OnMouseUp", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(items, new object[] { click });
+				Ui.Call(items, "OnMouseDown", click);
+				Ui.Call(items, "OnMouseUp", click);
 				Assert.Equal(20.5m, shown);
 				peer.WaitFor("Góra ; 21.5 ; 52.1 ; 18.1");
 			}
