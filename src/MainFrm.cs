@@ -700,6 +700,11 @@ namespace Temperature.Application.Free2051
             if (i < lvMeasurements.Items.Count)
             {
                 item = ((ListViewItemWithGraph)lvMeasurements.Items[i]);
+                if (item.Serial == null)
+                {
+                    item.Serial = serial;
+                    item.Precision = precision;
+                }
                 double? TempX = item.Measurement;
 
                 JabberUpdateRequired =
@@ -720,11 +725,6 @@ namespace Temperature.Application.Free2051
                 }
                 if (item.Place == null)
                     item.Place = place;
-                if (item.Serial == null)
-                {
-                    item.Serial = serial;
-                    item.Precision = precision;
-                }
             }
             else
             {

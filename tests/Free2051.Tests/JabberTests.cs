@@ -183,11 +183,13 @@ namespace Free2051.Tests
 			{
 				peer.Send("<presence xmlns='jabber:client'><status>Weranda ; 20.0 ; 52.3 ; 18.1</status></presence>");
 				Ui.WaitFor(() => Rows(form, "Weranda").Length == 1);
-				// Within 1.9 x 0.1 of the approved 20.0, then beyond it.
+				// A first reading within 1.9 x 0.1 of the approved 20.0, then one beyond it for another place.
 				Ui.Call(form, "DodajPozycje", "284C845A00000001", 20.1, (double?)52.3, (double?)18.1);
 				Ui.Call(form, "DodajPozycje", "284C845A00000001", 20.15, (double?)52.3, (double?)18.1);
-				Ui.Call(form, "DodajPozycje", "284C845A00000001", 21.0, (double?)52.3, (double?)18.1);
-				peer.WaitFor("Weranda ; 21.0");
+				peer.Send("<presence xmlns='jabber:client'><status>Konik ; 20.0 ; 52.3 ; 18.1</status></presence>");
+				Ui.WaitFor(() => Rows(form, "Konik").Length == 1);
+				Ui.Call(form, "DodajPozycje", "28B57B5A0000002C", 25.0, (double?)52.3, (double?)18.1);
+				peer.WaitFor("Konik ; 25.0");
 				Assert.Equal("284C845A00000001", Ui.Prop(Assert.Single(Rows(form, "Weranda")), "Serial"));
 				Assert.DoesNotContain(peer.Received, e => e.OuterXml.Contains("Weranda ; 20.1") || e.OuterXml.Contains("Weranda ; 20.2"));
 			}
