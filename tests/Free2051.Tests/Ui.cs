@@ -33,13 +33,8 @@ namespace Free2051.Tests
 		{
 			var form = new MainFrm();
 			form.Show();
-			Pump();
-			return form;
-		}
-
-		public static void Pump()
-		{
 			Application.DoEvents();
+			return form;
 		}
 
 		public static void WaitFor(Func<bool> done, int ms = 10000)
