@@ -549,7 +549,7 @@ namespace Temperature.Application.Free2051
 
         private bool WszystkoFF(byte[] bufor)
         {
-            for (byte i = 0; i < 10; i++)
+            for (byte i = 1; i < 11; i++)
                 if (bufor[i] != 0xFF) return false;
             return true;
         }
@@ -775,6 +775,11 @@ namespace Temperature.Application.Free2051
 
         private void serialPort1_DataReceived(object sender, System.IO.Ports.SerialDataReceivedEventArgs e)
         {
+            if (InvokeRequired)
+            {
+                BeginInvoke(new System.IO.Ports.SerialDataReceivedEventHandler(serialPort1_DataReceived), sender, e);
+                return;
+            }
 #if TyLogowanieWszystkiegoNaComUZero
             if (_stoper.Minelo > 1700 && _bBuforCom1Filled > 0)
             {
@@ -786,7 +791,7 @@ namespace Temperature.Application.Free2051
 #endif
             SerialPort sp = (SerialPort)sender;
 
-            while (sp.BytesToRead > 0)
+            while (sp.BytesToRead > 0 && _bBuforCom1Filled < _bBuforCom1.Length)
             {
                 int btr = sp.BytesToRead;
                 int bbl = _bBuforCom1.Length;
@@ -812,7 +817,7 @@ namespace Temperature.Application.Free2051
                     throw x;
                 }
 
-                while (_bBuforCom1Filled > 0
+                while (_bBuforCom1Filled > 0 && _bBuforCom1[0] > 0
                     &&
                     _bBuforCom1Filled >= _bBuforCom1[0] //wiemy ile powinno byc znakow
                     )
@@ -990,7 +995,8 @@ namespace Temperature.Application.Free2051
                                     pbGraph.Bottom - pbGraph.Margin.Bottom - 1
                                   - (int)Math.Round((pbGraph.Bottom - pbGraph.Margin.Bottom - pbGraph.Top - pbGraph.Margin.Top) * (tv.Value - minMeas) / (maxMeas - minMeas))
                                 );
-                        g.DrawLines(new Pen(itemG.Color, 1), pointArr);
+                        using (Pen pen = new Pen(itemG.Color, 1))
+                            g.DrawLines(pen, pointArr);
                     }
                 }
             }
@@ -1491,7 +1497,7 @@ namespace Temperature.Application.Free2051
 
         bool jabberClient1_OnInvalidCertificate(object sender, System.Security.Cryptography.X509Certificates.X509Certificate certificate, System.Security.Cryptography.X509Certificates.X509Chain chain, System.Net.Security.SslPolicyErrors sslPolicyErrors)
         {
-            return true;
+            return Free2051.Properties.Settings.Default.AcceptInvalidServerCertificate;
         }
 
         private void InvalidCertCB_CheckedChanged(object sender, EventArgs e)

@@ -83,6 +83,12 @@ namespace Free2051.Tests
 			{
 				Peer.Login(form);
 				Ui.WaitFor(() => Client(form).IsAuthenticated);
+				// Unchecked, it is refused again at once.
+				Ui.Find<CheckBox>(form, "InvalidCertCB").Checked = false;
+				Ui.Click(form, "ConnectBtn");
+				Peer.Login(form);
+				Ui.WaitFor(() => Panel(form, 0).StartsWith("Error: "));
+				Assert.False(Client(form).IsAuthenticated);
 			}
 		}
 

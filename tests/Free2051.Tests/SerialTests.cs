@@ -148,6 +148,10 @@ namespace Free2051.Tests
 				Send(packet);
 				Ui.WaitFor(() => List(form).Items.Count == 1);
 				Assert.Contains("Bufor opróżniony, miał 5 znaków po ", Log(form));
+				// Noise with a zero length byte fills the buffer; it is dropped in time, and the reading behind it is taken.
+				Send(new byte[100].Concat(Reading("28537F5A000000A8", 0xA0, 0x01)).ToArray());
+				Ui.WaitFor(() => (double?)Ui.Prop(List(form).Items[0], "Measurement") == 26.0);
+				Assert.Contains("Bufor opróżniony, miał 100 znaków po ", Log(form));
 			}
 		}
 
