@@ -817,7 +817,7 @@ namespace Temperature.Application.Free2051
                     throw x;
                 }
 
-                while (_bBuforCom1Filled > 0 && _bBuforCom1[0] > 0
+                while (_bBuforCom1[0] > 0
                     &&
                     _bBuforCom1Filled >= _bBuforCom1[0] //wiemy ile powinno byc znakow
                     )
