@@ -693,7 +693,6 @@ namespace Temperature.Application.Free2051
                 )
                 i++;
             DateTime time = DateTime.Now;
-            string timeS = time.ToString();
             string tempS = string.Format(CultureInfo.InvariantCulture, "{0:0.0}", temp);
             ListViewItemWithGraph item;
             bool JabberUpdateRequired;
@@ -829,14 +828,13 @@ namespace Temperature.Application.Free2051
                         ToLogS();
                         byte n;
                         for (n = 0; n < _bBuforCom1[0]; n++)
-                            ToLogN(string.Format("{0:X2} ", _bBuforCom1[n], n));
+                            ToLogN(string.Format("{0:X2} ", _bBuforCom1[n]));
                         _bBuforCom1Filled = 0;
                     }
                     else
                     {
                         #region kod obróbki dla ujednolicenia
                         Save();
-                        byte cs;
                         switch (_bBuforCom1[0])
                         {
                             case 11:
@@ -847,15 +845,6 @@ namespace Temperature.Application.Free2051
                                 string serial = string.Format("{0:X2}{1:X2}{2:X2}{3:X2}{4:X2}{5:X2}{6:X2}{7:X2}"
                                     , _bBuforCom1[1], _bBuforCom1[2], _bBuforCom1[3], _bBuforCom1[4]
                                     , _bBuforCom1[5], _bBuforCom1[6], _bBuforCom1[7], _bBuforCom1[8]);
-                                switch (_bBuforCom1[0])//dlugosc pakietu
-                                {
-                                    case 19:
-                                        cs = _bBuforCom1[18];//wsp. kontrolny
-                                        break;
-                                    case 12:
-                                        cs = _bBuforCom1[11];//wsp. kontrolny
-                                        break;
-                                }
                                 double temp = 0;//temperatura
                                 bool bladPomiaru = false;
                                 switch (_bBuforCom1[0])
@@ -894,7 +883,7 @@ namespace Temperature.Application.Free2051
                                         break;
                                 }
                                 if (!bladPomiaru)
-                                    DodajPozycje(serial, temp, (double?)mcLocation.Latitude, (double?)mcLocation.Longitude);
+                                    DodajPozycje(serial, temp, mcLocation.Latitude, mcLocation.Longitude);
                                 switch (_bBuforCom1[0])
                                 {
                                     case 19:
@@ -918,7 +907,7 @@ namespace Temperature.Application.Free2051
                                 }
                                 break;
                             default:
-                                ToLog(string.Format("Nieznana paczka."));
+                                ToLog("Nieznana paczka.");
                                 break;
                         }
                         #endregion
@@ -966,10 +955,8 @@ namespace Temperature.Application.Free2051
             DateTime maxTime = DateTime.MinValue;
             double minMeas = Double.MaxValue;
             double maxMeas = Double.MinValue;
-            foreach (object it in lvMeasurements.Items)
+            foreach (ListViewItemWithGraph itemG in lvMeasurements.Items)
             {
-                ListViewItem item = (ListViewItem)it;
-                ListViewItemWithGraph itemG = (ListViewItemWithGraph)item;
                 foreach (ListViewItemWithGraph.TimeAndValue tv in itemG.Values)
                 {
                     if (tv.Time < minTime) minTime = tv.Time;
@@ -980,10 +967,8 @@ namespace Temperature.Application.Free2051
             }
             if (maxTime != minTime && minMeas != maxMeas)
             {
-                foreach (object it in lvMeasurements.Items)
+                foreach (ListViewItemWithGraph itemG in lvMeasurements.Items)
                 {
-                    ListViewItem item = (ListViewItem)it;
-                    ListViewItemWithGraph itemG = (ListViewItemWithGraph)item;
                     if (itemG.Values.Count > 1)
                     {
                         System.Drawing.Point[] pointArr = new System.Drawing.Point[itemG.Values.Count];
@@ -1253,7 +1238,6 @@ namespace Temperature.Application.Free2051
             {
                 // send last activity response
                 iq = iq.GetResponse(jabberClient1.Document);
-                jabber.protocol.iq.Last last = iq.Query as jabber.protocol.iq.Last;
                 jabberClient1.Write(iq);
             }
         }
@@ -1288,23 +1272,19 @@ namespace Temperature.Application.Free2051
             {
                 case "?":
                     newBody = string.Empty;
-                    foreach (object it in lvMeasurements.Items)
+                    foreach (ListViewItemWithGraph itemG in lvMeasurements.Items)
                     {
-                        ListViewItem item = (ListViewItem)it;
-                        ListViewItemWithGraph itemG = (ListViewItemWithGraph)item;
                         if (!string.IsNullOrEmpty(itemG.Serial))
-                            newBody = newBody += string.Format("\n{0} - {1} - {2}", itemG.JabberMeasurement, itemG.Place, itemG.MeasurementTime);
+                            newBody += string.Format("\n{0} - {1} - {2}", itemG.JabberMeasurement, itemG.Place, itemG.MeasurementTime);
                     }
                     newBody = FinalMessage(newBody);
                     break;
                 case "??":
                     newBody = string.Empty;
-                    foreach (object it in lvMeasurements.Items)
+                    foreach (ListViewItemWithGraph itemG in lvMeasurements.Items)
                     {
-                        ListViewItem item = (ListViewItem)it;
-                        ListViewItemWithGraph itemG = (ListViewItemWithGraph)item;
                         if (!string.IsNullOrEmpty(itemG.Serial))
-                            newBody = newBody += string.Format("\n{0} - {1} - {2} - {3}", itemG.Serial, itemG.JabberMeasurement, itemG.Place,
+                            newBody += string.Format("\n{0} - {1} - {2} - {3}", itemG.Serial, itemG.JabberMeasurement, itemG.Place,
                                 itemG.JabberApprovedMeasurementTime);
                     }
                     newBody = FinalMessage(newBody);
