@@ -51,9 +51,9 @@ namespace Temperature.Application.Free2051
 			{
 				// The key joins chat and nick with a backslash, e.g. "room" and "bob" give
 				// "room\bob". Subscribers get the previous key and the new one.
-				var temp = ChatTB.Text + "\\" + NickTB.Text;
-				JIDChanged(sender, lastJid, temp);
-				lastJid = temp;
+				var newJid = ChatTB.Text + "\\" + NickTB.Text;
+				JIDChanged(sender, lastJid, newJid);
+				lastJid = newJid;
 			}
 		}
 		#endregion Handlers

@@ -222,7 +222,7 @@ namespace Temperature.Application.Free2051
             resources.ApplyResources(this.StartBtn, "StartBtn");
             this.StartBtn.Name = "StartBtn";
             this.StartBtn.UseVisualStyleBackColor = true;
-            this.StartBtn.Click += new System.EventHandler(this.button1_Click);
+            this.StartBtn.Click += new System.EventHandler(this.StartBtn_Click);
             // 
             // statusStrip1
             // 
@@ -395,7 +395,7 @@ namespace Temperature.Application.Free2051
             resources.ApplyResources(this.tbLocationScale, "tbLocationScale");
             this.tbLocationScale.Name = "tbLocationScale";
             this.tbLocationScale.TickStyle = System.Windows.Forms.TickStyle.Both;
-            this.tbLocationScale.ValueChanged += new System.EventHandler(this.tbScale_ValueChanged);
+            this.tbLocationScale.ValueChanged += new System.EventHandler(this.tbLocationScale_ValueChanged);
             // 
             // mcLocation
             // 
@@ -594,7 +594,7 @@ namespace Temperature.Application.Free2051
             catch { }
         }
 
-        void PotwierdzPozycje(string place, double temp, double? lat, double? lon, DateTime time, bool selfMesaurement)
+        void PotwierdzPozycje(string place, double temp, double? lat, double? lon, DateTime time, bool selfMeasurement)
         {
             int i = 0;
             while (i < lvMeasurements.Items.Count
@@ -647,7 +647,7 @@ namespace Temperature.Application.Free2051
                     mcLocations.Markers.Add(m);
                 }
             }
-            if (!selfMesaurement)
+            if (!selfMeasurement)
                 item.Values.Add(new MyListView.ListViewItemWithGraph.TimeAndValue(time, temp));
             pbGraph.Invalidate();
         }
@@ -704,11 +704,11 @@ namespace Temperature.Application.Free2051
                     item.Serial = serial;
                     item.Precision = precision;
                 }
-                double? TempX = item.Measurement;
+                double? previousMeasurement = item.Measurement;
 
                 JabberUpdateRequired =
-                    TempX != temp
-                    || TempX == null;
+                    previousMeasurement != temp
+                    || previousMeasurement == null;
                 if (
                     JabberUpdateRequired
                     && item.JabberApprovedMeasurement != null)
@@ -919,7 +919,7 @@ namespace Temperature.Application.Free2051
             }
         }
 
-        private void button1_Click(object sender, EventArgs e)
+        private void StartBtn_Click(object sender, EventArgs e)
         {
             if (serialPort1.IsOpen)
             {
@@ -1506,7 +1506,7 @@ namespace Temperature.Application.Free2051
             Free2051.Properties.Settings.Default.Save();
         }
 
-        private void tbScale_ValueChanged(object sender, EventArgs e)
+        private void tbLocationScale_ValueChanged(object sender, EventArgs e)
         {
             Free2051.Properties.Settings.Default.MyLocationScaleI = tbLocationScale.Value;
             Free2051.Properties.Settings.Default.Save();
